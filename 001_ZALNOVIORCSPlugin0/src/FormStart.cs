@@ -6,11 +6,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 
-using EIBA.Eibaplugin2.EtecDOMXtensions;
-using EIBA.Eibaplugin2.GammaManXtensions;
-using EIBA.Eibaplugin2.ManifestationFwkXtensions;
-using EIBA.Eibaplugin2.VisualBehaviorXtensions;
-using EIBA.Eibaplugin2.RefAccessXtensions;
 
 namespace ZALNOVIO.RCSPlugin0
 {

@@ -5,11 +5,7 @@ using System.Runtime.InteropServices;
 using System.Diagnostics;
 
 using System.Runtime.CompilerServices;
-using EIBA.Eibaplugin2.EtecDOMXtensions;
-using EIBA.Eibaplugin2.GammaManXtensions;
-using EIBA.Eibaplugin2.ManifestationFwkXtensions;
-using EIBA.Eibaplugin2.VisualBehaviorXtensions;
-using EIBA.Eibaplugin2.RefAccessXtensions;
+using TSBaseTypes;
 
 namespace ZALNOVIO.RCSPlugin0
 {

@@ -13,6 +13,8 @@ using EIBA.Interop.EtecDOM;     // import Product Database & DeviceParameters
 using EIBA.Interop.EtecHawk;    // import LaunchPad
 using EIBA.Interop.EtecFwk;     // import Logging
 using TSBaseTypes;               // TSBaseTypes
+using ZALNOVIO.SDPlugin1;        // KNXFloat, Union_Int32_float, LkUiTagDataControl
+using ZALNOVIO.SRF50Plugin0;     // LkPanelPosition, LkCharSet
 
 namespace ZALNOVIO.RCSPlugin0
 {

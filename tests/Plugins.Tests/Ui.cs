@@ -1,0 +1,104 @@
+// Test helpers: run a plug-in the way the host does, and act on its modal windows while they are open.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EIBA.Interop.EtecDOM;
+using Xunit;
+
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
+
+namespace Plugins.Tests
+{
+  public static class Ui
+  {
+    public static string Folder { get { return System.IO.Path.GetDirectoryName( typeof( Ui ).Assembly.Location ); } }
+
+    public static Device LoadDevice( string name ) { return DeviceFile.Load( System.IO.Path.Combine( Folder, "devices", name ) ); }
+
+    /// <summary>Runs body on its own STA thread, as the host's UI thread, and rethrows what it threw.</summary>
+    public static void Sta( Action body )
+    {
+      Exception failure = null;
+      Thread t = new Thread( () => { try { body(); } catch( Exception ex ) { failure = ex; } } );
+      t.SetApartmentState( ApartmentState.STA );
+      t.Start();
+      if( !t.Join( TimeSpan.FromMinutes( 2 ) ) ) throw new TimeoutException( "the UI did not finish" );
+      if( failure != null ) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture( failure ).Throw();
+    }
+
+    /// <summary>
+    /// Creates the adapter, hands it the device and shows the dialog as the host does; script runs once the
+    /// dialog is shown and must close it. Message boxes are answered with answer; their texts are kept in
+    /// Messages. Returns the COMException the adapter threw, or null for OK.
+    /// </summary>
+    public static Exception Run( IDeviceParameterDialog adapter, Device device, Action<Form> script, DialogResult answer = DialogResult.OK )
+    {
+      Exception result = null, failure = null;
+      Messages.Clear();
+      Sta( () =>
+      {
+        var boxes = new System.Windows.Forms.Timer { Interval = 30 };
+        boxes.Tick += ( s, e ) => AnswerMessageBox( answer );
+        boxes.Start();
+        bool done = false;
+        var steps = new System.Windows.Forms.Timer { Interval = 50 };
+        steps.Tick += ( s, e ) =>
+        {
+          Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault( f => f.Visible && f.Modal && f.GetType().Name == "FormLkUiPlugInDialog" );
+          if( dialog == null || done ) return;
+          done = true;
+          steps.Stop();
+          try { script( dialog ); }
+          catch( Exception ex ) { failure = ex; dialog.DialogResult = DialogResult.Abort; }
+        };
+        steps.Start();
+        object theDevice = device;
+        adapter.SetObjects( 1, ref theDevice );
+        var owner = new _RemotableHandle();
+        try { adapter.ShowModal( ref owner ); }
+        catch( System.Runtime.InteropServices.COMException ex ) { result = ex; }
+        finally { boxes.Stop(); steps.Stop(); }
+      } );
+      if( failure != null ) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture( failure ).Throw();
+      return result;
+    }
+
+    /// <summary>Texts of the message boxes answered during the last Run ("caption: text").</summary>
+    public static readonly List<string> Messages = new List<string>();
+
+    static void AnswerMessageBox( DialogResult answer )
+    {
+      foreach( Form f in Application.OpenForms.Cast<Form>().ToList() )
+      {
+        if( !f.Visible || f.GetType().Name != "MessageBoxForm" ) continue;
+        FieldInfo text = f.GetType().GetField( "msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance );
+        Messages.Add( f.Text + ": " + ( text == null ? "" : text.GetValue( f ) ) );
+        Button button = AllControls( f ).OfType<Button>().FirstOrDefault( b => b.DialogResult == answer && b.Visible )
+          ?? AllControls( f ).OfType<Button>().First( b => b.Visible );
+        button.PerformClick();
+      }
+    }
+
+    public static IEnumerable<Control> AllControls( Control parent )
+    {
+      foreach( Control c in parent.Controls )
+      {
+        yield return c;
+        foreach( Control d in AllControls( c ) ) yield return d;
+      }
+    }
+
+    public static T Find<T>( Form form, string name ) where T : Control { return (T)form.Controls.Find( name, true ).Single(); }
+
+    /// <summary>A private field of the dialog.</summary>
+    public static T Field<T>( object owner, string name )
+    {
+      return (T)owner.GetType().GetField( name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public ).GetValue( owner );
+    }
+
+    public static void Close( Form dialog, string button ) { Find<Button>( dialog, button ).PerformClick(); }
+  }
+}
