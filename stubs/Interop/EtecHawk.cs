@@ -73,13 +73,16 @@ namespace EIBA.Interop.EtecHawk
       throw new COMException( "Property " + obj + "/" + prop + " not present", unchecked( (int)0x80004005 ) );
     }
 
-    /// <summary>The load control: 1 stop, 2 start at a 24-bit address, 3 data (sequence, 8 bytes), 4 end.</summary>
+    /// <summary>The load control: 1 stop, 2 start at a 24-bit address, 3 data (sequence, 8 bytes), 4 end.
+    /// A load is refused while the application runs.</summary>
     public void WriteLoadControl( byte[] t )
     {
       switch( t[0] )
       {
         case 0x01: Stopped = true; break;
-        case 0x02: loadAddress = (uint)( ( t[1] << 16 ) | ( t[2] << 8 ) | t[3] ); break;
+        case 0x02:
+          if( !Stopped ) throw new COMException( "Application is running", unchecked( (int)0x80004005 ) );
+          loadAddress = (uint)( ( t[1] << 16 ) | ( t[2] << 8 ) | t[3] ); break;
         case 0x03:
           uint address = loadAddress + (uint)t[1] * 8;
           byte[] data = new byte[8];
@@ -127,7 +130,11 @@ namespace EIBA.Interop.EtecHawk
 
     public void Restart() { Connected.Restarts++; Connected.Stopped = false; Progress( "Restarted " + AddressText ); }
 
-    public void GetDeviceDescriptor( ref Guid riid, out IntPtr ppv ) { ppv = Marshal.GetIUnknownForObject( Connected ); }
+    public void GetDeviceDescriptor( ref Guid riid, out IntPtr ppv )
+    {
+      if( riid != typeof( IDeviceDescriptor ).GUID ) throw new COMException( "No such interface", unchecked( (int)0x80004002 ) );
+      ppv = Marshal.GetIUnknownForObject( Connected );
+    }
 
     public unsafe void ReadProp( byte bObjectIndex, byte bPropertyID, int nElementIndex, ushort wNumElements, ushort wStartElement, uint dwFlags, out byte pData )
     {
