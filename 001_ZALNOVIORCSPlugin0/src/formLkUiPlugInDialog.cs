@@ -3329,7 +3329,7 @@ namespace ZALNOVIO.RCSPlugin0
 
                 try
                 {
-                    image = Image.FromFile(workingPath + "\\" + _sName);
+                    image = Image.FromFile(Path.Combine(workingPath, _sName));
                     picBox.Image = image;
                 }
                 catch (OutOfMemoryException)
