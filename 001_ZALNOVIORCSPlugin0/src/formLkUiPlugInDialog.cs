@@ -2907,6 +2907,7 @@ namespace ZALNOVIO.RCSPlugin0
             if (_parameter.Parameter.LowAccess == EtecParameterAccessRight.etecPAReadOnly)
             {
                 numericUpDown.ReadOnly = true;
+                numericUpDown.Enabled = false;
             }
 
             if (!(parameterType.MinimumValue is System.DBNull))
