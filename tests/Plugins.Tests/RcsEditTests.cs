@@ -1,0 +1,230 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using EIBA.Interop.EtecDOM;
+using Xunit;
+using ZALNOVIO.RCSPlugin0;
+
+namespace Plugins.Tests
+{
+  public class RcsEditTests
+  {
+    const string AssocQuestion = "Warning: This change invalidates group associations. Continue?";
+    const string Invalid = "Warning: The value is not valid.";
+
+    [DllImport( "libkernel32.so" )]
+    static extern uint BeepCount();
+
+    /// <summary>A number written the way the dialog's thread reads it.</summary>
+    static string Local( double value ) { return value.ToString( CultureInfo.CurrentCulture ); }
+
+    /// <summary>Opens the dialog, runs script on the page and closes it with OK.</summary>
+    static Device OnPage( string page, Action<Form> script, Device device = null, DialogResult answer = DialogResult.OK )
+    {
+      device = device ?? Ui.LoadDevice( "RCS.xml" );
+      Assert.Null( Ui.Run( new LkUiPlugInAdapter(), device, dialog =>
+      {
+        RcsPage.Select( dialog, page );
+        script( dialog );
+        Ui.Close( dialog, "buttonOK" );
+      }, answer ) );
+      return device;
+    }
+
+    [Fact]
+    public void TheDropDownListsSortedValuesAndChoosingOneWritesItsRealValue()
+    {
+      object[] items = null;
+      object selected = null;
+      Device device = OnPage( "General", dialog =>
+      {
+        RcsPage.MarkMessageBoxButtons( dialog );
+        ComboBox mode = RcsPage.Control<ComboBox>( dialog, "Operating mode" );
+        items = mode.Items.Cast<object>().ToArray();
+        selected = mode.SelectedItem;
+        mode.SelectedIndex = mode.Items.IndexOf( "Frost protection" );
+      }, answer: DialogResult.Yes );
+      Assert.Equal( new object[] { "Comfort", "Standby", "Night", "Frost protection" }, items );
+      Assert.Equal( "Comfort", selected );
+      Assert.Equal( 3, RcsPage.Value( device, "P-103" ) );
+      Assert.Equal( new[] { AssocQuestion }, Ui.Messages );   // its object O-1 has a group address
+    }
+
+    [Fact]
+    public void NoToTheAssociationQuestionKeepsTheOldValue()
+    {
+      string shown = null;
+      Device device = OnPage( "General", dialog =>
+      {
+        RcsPage.MarkMessageBoxButtons( dialog );
+        ComboBox mode = RcsPage.Control<ComboBox>( dialog, "Operating mode" );
+        mode.SelectedIndex = mode.Items.IndexOf( "Night" );
+        shown = (string)mode.SelectedItem;
+      }, answer: DialogResult.No );
+      Assert.Equal( new[] { AssocQuestion }, Ui.Messages );
+      Assert.Equal( 0, RcsPage.Value( device, "P-103" ) );
+      Assert.Equal( "Comfort", shown );
+    }
+
+    [Fact]
+    public void ADependentSwitchResetsWhatItsRuleNowHidesAndRebuildsThePage()
+    {
+      string[] names = null;
+      Device device = OnPage( "Functions", dialog =>
+      {
+        ComboBox extended = RcsPage.Control<ComboBox>( dialog, "Extended functions" );
+        extended.SelectedIndex = extended.Items.IndexOf( "Off" );
+        names = RcsPage.Names( dialog );
+      } );
+      Assert.Equal( 0, RcsPage.Value( device, "P-121" ) );
+      Assert.Equal( 5, RcsPage.Value( device, "P-123" ) );   // was 7, its default is 5
+      Assert.Equal( new[] { "Extended functions", "Basic delay (s)", "Level", "Up to level 2", "From level 2" }, names );
+      Assert.Empty( Ui.Messages );   // Level's object O-2 has no group address
+    }
+
+    [Fact]
+    public void ANumberIsASpinBoxWithinTheTypesLimits()
+    {
+      decimal[] limits = null;
+      Device device = OnPage( "General", dialog =>
+      {
+        NumericUpDown delay = RcsPage.Control<NumericUpDown>( dialog, "Delay (s)" );
+        limits = new[] { delay.Minimum, delay.Maximum, delay.Value };
+        delay.Value = 120;
+        RcsPage.Leave( delay );
+      } );
+      Assert.Equal( new decimal[] { 1, 120, 10 }, limits );
+      Assert.Equal( 120, RcsPage.Value( device, "P-104" ) );
+    }
+
+    // Type_Prozent_0...255 shows 0..100 and stores 0..255; the sample stores 128, shown as 50.
+    [Theory]
+    [InlineData( 0, 0 )]
+    [InlineData( 1, 3 )]
+    [InlineData( 100, 255 )]
+    public void APercentSpinBoxShowsPercentAndStores0To255( int percent, int stored )
+    {
+      decimal[] limits = null;
+      Device device = OnPage( "General", dialog =>
+      {
+        NumericUpDown brightness = RcsPage.Control<NumericUpDown>( dialog, "Brightness (%)" );
+        limits = new[] { brightness.Minimum, brightness.Maximum, brightness.Value };
+        brightness.Value = percent;
+        RcsPage.Leave( brightness );
+      } );
+      Assert.Equal( new decimal[] { 0, 100, 50 }, limits );
+      Assert.Equal( stored, RcsPage.Value( device, "P-105" ) );
+    }
+
+    [Fact]
+    public void ATextIsWrittenWhenTheBoxIsLeft()
+    {
+      Device device = Ui.LoadDevice( "RCS.xml" );
+      object typed = null;
+      OnPage( "Texts", dialog =>
+      {
+        TextBox line = RcsPage.Control<TextBox>( dialog, "Line 1" );
+        line.Text = "Kitchen";
+        typed = RcsPage.Value( device, "P-151" );
+        RcsPage.Leave( line );
+      }, device );
+      Assert.Equal( "Living room", typed );
+      Assert.Equal( "Kitchen", RcsPage.Value( device, "P-151" ) );
+    }
+
+    // Type_Text0_Display's description gives 60 pixels: what does not fit is cut off with a beep.
+    [Fact]
+    public void TypingPastThePixelWidthRemovesTheLastCharacterAndBeeps()
+    {
+      string shown = null;
+      uint beeps = BeepCount();
+      Device device = OnPage( "General", dialog =>
+      {
+        TextBox text = RcsPage.Control<TextBox>( dialog, "Display text" );
+        foreach( char c in " room" ) text.Text += c;
+        shown = text.Text;
+        RcsPage.Leave( text );
+      } );
+      Assert.StartsWith( "Living", shown );
+      Assert.True( shown.Length < "Living room".Length );
+      Assert.Equal( "Living room".Length - shown.Length, (int)( BeepCount() - beeps ) );
+      Assert.Equal( shown, RcsPage.Value( device, "P-106" ) );
+    }
+
+    [Fact]
+    public void FloatsShowAsDecimalsAndStoreTheirEncodings()
+    {
+      string[] shown = null;
+      Device device = OnPage( "General", dialog =>
+      {
+        TextBox setpoint = RcsPage.Control<TextBox>( dialog, "Setpoint (°C)" ), hysteresis = RcsPage.Control<TextBox>( dialog, "Hysteresis (K)" );
+        shown = new[] { setpoint.Text, hysteresis.Text, Local( 21.5 ), Local( 0.5 ) };
+        setpoint.Text = Local( 22.5 );
+        RcsPage.Leave( setpoint );
+        hysteresis.Text = Local( 1.5 );
+        RcsPage.Leave( hysteresis );
+      } );
+      Assert.Equal( shown[2], shown[0] );
+      Assert.Equal( shown[3], shown[1] );
+      Assert.Equal( 0x41B40000, RcsPage.Value( device, "P-107" ) );      // 22.5f as Int32 bits
+      Assert.Equal( (short)150, RcsPage.Value( device, "P-108" ) );      // KNX 2-byte float: 150 * 0.01 * 2^0
+      Assert.Empty( Ui.Messages );
+    }
+
+    // Ranges: Setpoint {0}{100} (as Int32 bits of floats), Hysteresis {0}{20}.
+    [Theory]
+    [InlineData( "Setpoint (°C)", "P-107", "100.01", "21.5", 1101791232 )]
+    [InlineData( "Setpoint (°C)", "P-107", "abc", "21.5", 1101791232 )]
+    [InlineData( "Hysteresis (K)", "P-108", "-0.01", "0.5", 50 )]
+    [InlineData( "Hysteresis (K)", "P-108", "x", "0.5", 50 )]
+    public void AFloatOutsideItsRangeOrNoNumberBringsTheMessageAndTheOldValueBack( string name, string key, string typed, string old, int stored )
+    {
+      string shown = null, expected = null;
+      Device device = OnPage( "General", dialog =>
+      {
+        TextBox box = RcsPage.Control<TextBox>( dialog, name );
+        double number;
+        box.Text = double.TryParse( typed, NumberStyles.Float, CultureInfo.InvariantCulture, out number ) ? Local( number ) : typed;
+        RcsPage.Leave( box );
+        shown = box.Text;
+        expected = Local( double.Parse( old, CultureInfo.InvariantCulture ) );
+      } );
+      Assert.Equal( new[] { Invalid }, Ui.Messages );
+      Assert.Equal( expected, shown );
+      Assert.Equal( stored, Convert.ToInt32( RcsPage.Value( device, key ) ) );
+    }
+
+    // The encodings at their edges, with the types' ranges widened: LFloat keeps the float's bits (a negative
+    // float gives a negative Int32); EIS5 has a sign bit, a 4-bit exponent and an 11-bit mantissa in hundredths.
+    [Theory]
+    [InlineData( "Setpoint (°C)", "P-107", "{-1035468800}{1120403456}", "100", 0x42C80000 )]
+    [InlineData( "Setpoint (°C)", "P-107", "{-1035468800}{1120403456}", "-50", unchecked( (int)0xC2480000 ) )]
+    [InlineData( "Hysteresis (K)", "P-108", "{-671088.64}{670760.96}", "20.47", 0x07FF )]
+    [InlineData( "Hysteresis (K)", "P-108", "{-671088.64}{670760.96}", "20.48", 0x0C00 )]
+    [InlineData( "Hysteresis (K)", "P-108", "{-671088.64}{670760.96}", "-0.01", unchecked( (short)0x87FF ) )]
+    [InlineData( "Hysteresis (K)", "P-108", "{-671088.64}{670760.96}", "-20.48", unchecked( (short)0x8000 ) )]
+    public void FloatEncodingsAtTheirEdges( string name, string key, string range, string typed, int stored )
+    {
+      Device device = Ui.LoadDevice( "RCS.xml" );
+      ( (ParameterTypeData)( (IDeviceParameter)device.Parameters.GetObject( key ) ).Parameter.ParameterType ).Description = range;
+      OnPage( "General", dialog =>
+      {
+        TextBox box = RcsPage.Control<TextBox>( dialog, name );
+        box.Text = Local( double.Parse( typed, CultureInfo.InvariantCulture ) );
+        RcsPage.Leave( box );
+      }, device );
+      Assert.Empty( Ui.Messages );
+      Assert.Equal( stored, Convert.ToInt32( RcsPage.Value( device, key ) ) );
+    }
+
+    [Fact]
+    public void AReadOnlyParameterCannotBeChanged()
+    {
+      bool enabled = true;
+      OnPage( "General", dialog => enabled = RcsPage.Control<NumericUpDown>( dialog, "Firmware level" ).Enabled );
+      Assert.False( enabled );
+    }
+  }
+}
