@@ -2907,6 +2907,7 @@ namespace ZALNOVIO.RCSPlugin0
             if (_parameter.Parameter.LowAccess == EtecParameterAccessRight.etecPAReadOnly)
             {
                 numericUpDown.ReadOnly = true;
+                numericUpDown.Enabled = false;
             }
 
             if (!(parameterType.MinimumValue is System.DBNull))
@@ -3329,7 +3330,7 @@ namespace ZALNOVIO.RCSPlugin0
 
                 try
                 {
-                    image = Image.FromFile(workingPath + "\\" + _sName);
+                    image = Image.FromFile(Path.Combine(workingPath, _sName));
                     picBox.Image = image;
                 }
                 catch (OutOfMemoryException)
