@@ -50,24 +50,6 @@ namespace Plugins.Tests
       typeof( Control ).GetMethod( "OnLeave", BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( c, new object[] { EventArgs.Empty } );
     }
 
-    /// <summary>
-    /// Mono's message box buttons carry no DialogResult (their Click handlers set the box's), so Ui.Run cannot tell
-    /// Yes from No. A message box opening over the dialog is owned by it and disables it: then its buttons get the
-    /// results they stand for, before Ui.Run's timer answers.
-    /// </summary>
-    public static void MarkMessageBoxButtons( Form dialog )
-    {
-      dialog.EnabledChanged += ( s, e ) =>
-      {
-        foreach( Form box in dialog.OwnedForms.Where( f => f.GetType().Name == "MessageBoxForm" ) )
-          foreach( Button b in Ui.AllControls( box ).OfType<Button>() )
-          {
-            DialogResult result;
-            if( Enum.TryParse( b.Text.Replace( "&", "" ), out result ) ) b.DialogResult = result;
-          }
-      };
-    }
-
     public static object Value( Device device, string key ) { return ( (IDeviceParameter)device.Parameters.GetObject( key ) ).Value; }
   }
 

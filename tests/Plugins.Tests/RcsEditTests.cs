@@ -40,7 +40,6 @@ namespace Plugins.Tests
       object selected = null;
       Device device = OnPage( "General", dialog =>
       {
-        RcsPage.MarkMessageBoxButtons( dialog );
         ComboBox mode = RcsPage.Control<ComboBox>( dialog, "Operating mode" );
         items = mode.Items.Cast<object>().ToArray();
         selected = mode.SelectedItem;
@@ -58,7 +57,6 @@ namespace Plugins.Tests
       string shown = null;
       Device device = OnPage( "General", dialog =>
       {
-        RcsPage.MarkMessageBoxButtons( dialog );
         ComboBox mode = RcsPage.Control<ComboBox>( dialog, "Operating mode" );
         mode.SelectedIndex = mode.Items.IndexOf( "Night" );
         shown = (string)mode.SelectedItem;

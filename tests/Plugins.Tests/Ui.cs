@@ -76,7 +76,8 @@ namespace Plugins.Tests
         if( !f.Visible || f.GetType().Name != "MessageBoxForm" ) continue;
         FieldInfo text = f.GetType().GetField( "msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance );
         Messages.Add( f.Text + ": " + ( text == null ? "" : text.GetValue( f ) ) );
-        Button button = AllControls( f ).OfType<Button>().FirstOrDefault( b => b.DialogResult == answer && b.Visible )
+        // Mono's message-box buttons carry no DialogResult: their text names the answer.
+        Button button = AllControls( f ).OfType<Button>().FirstOrDefault( b => b.Text.Replace( "&", "" ) == answer.ToString() && b.Visible )
           ?? AllControls( f ).OfType<Button>().First( b => b.Visible );
         button.PerformClick();
       }
