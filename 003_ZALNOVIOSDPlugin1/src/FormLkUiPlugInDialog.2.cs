@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using EIBA.Interop.EtecDOM;
+using TSBaseTypes;
+using ZALNOVIO.SRF50Plugin0;
 
 namespace ZALNOVIO.SDPlugin1
 {

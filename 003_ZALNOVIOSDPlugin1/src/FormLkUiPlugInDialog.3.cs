@@ -7,6 +7,7 @@ namespace ZALNOVIO.SDPlugin1
     using System.IO;
     using System.Windows.Forms;
     using EIBA.Interop.EtecDOM;
+    using ZALNOVIO.SRF50Plugin0;
 
     public partial class FormLkUiPlugInDialog : System.Windows.Forms.Form
     {
@@ -670,7 +671,7 @@ namespace ZALNOVIO.SDPlugin1
 
                 try
                 {
-                    imgPicture = System.Drawing.Image.FromFile(sDirectoryWithDLL + "\\" + _sName);
+                    imgPicture = System.Drawing.Image.FromFile(Path.Combine(sDirectoryWithDLL, _sName));
                     pictureBoxPara.Image = imgPicture;
                 }
                 catch (OutOfMemoryException)

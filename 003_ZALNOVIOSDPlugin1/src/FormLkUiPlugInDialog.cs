@@ -1,6 +1,7 @@
 namespace ZALNOVIO.SDPlugin1 {
   using System;
   using EIBA.Interop.EtecDOM;
+  using TSBaseTypes;
   using System.ComponentModel;
   using System.Drawing;
   using System.Diagnostics;
