@@ -1148,15 +1148,22 @@ namespace ZALNOVIO.SDPlugin1
                 IDeviceParameter iDeviceParameter = LkUiTagComboBox._DeviceParameter;
                 IParameterType parameterType = iDeviceParameter.Parameter.ParameterType;
 
-                string s = System.Convert.ToString(comboBox.SelectedItem);
+                // Einträge wie in CreateComboBox sortiert; der gewählte Eintrag bestimmt den Wert, nicht sein (ggf. umbenannter) Text
+
+                ArrayList alEnumValues = new ArrayList();
+
+                foreach (IParameterEnumValue enumValue in parameterType.ParameterEnumValues)
+                    alEnumValues.Add(enumValue);
+
+                alEnumValues.Sort(new LkIUiEnumSortLess());
 
                 bool fChanged = false;
 
-                foreach (IParameterEnumValue enumValue in parameterType.ParameterEnumValues)
+                foreach (IParameterEnumValue enumValue in alEnumValues)
                 {
-                    // wenn der aktuelle Wert gefunden wurde
+                    // wenn der gewählte Eintrag gefunden wurde
 
-                    if (s == enumValue.DisplayedValue)
+                    if (alEnumValues.IndexOf(enumValue) == comboBox.SelectedIndex)
                     {
                         // der alte Wert und der aktuelle Wert sind unterschiedlich
 
@@ -1205,13 +1212,11 @@ namespace ZALNOVIO.SDPlugin1
                                             Log_Error("ParameterValue schreiben erneut fehlgeschlagen, Name: " + iDeviceParameter.Name + " Value: " + iDeviceParameter.Value);
                                             MessageBox.Show("Error writing Database Value!\r\n\r\n" + ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                                            foreach (IParameterEnumValue enumValue2 in parameterType.ParameterEnumValues)
+                                            foreach (IParameterEnumValue enumValue2 in alEnumValues)
                                             {
                                                 if (Convert.ToInt32(iDeviceParameter.Value) == enumValue2.RealValue)
                                                 {
-                                                    object oi = enumValue2.DisplayedValue;
-                                                    comboBox.Text = enumValue2.DisplayedValue;
-                                                    comboBox.SelectedItem = oi;
+                                                    comboBox.SelectedIndex = alEnumValues.IndexOf(enumValue2);
                                                 }
                                             }
                                         }
@@ -1238,13 +1243,11 @@ namespace ZALNOVIO.SDPlugin1
 
                                     Log_Info("Verbundene Objekte vorhanden und löschen nicht erlaubt");
 
-                                    foreach (IParameterEnumValue enumValue2 in parameterType.ParameterEnumValues)
+                                    foreach (IParameterEnumValue enumValue2 in alEnumValues)
                                     {
                                         if (Convert.ToInt32(iDeviceParameter.Value) == enumValue2.RealValue)
                                         {
-                                            object oi = enumValue2.DisplayedValue;
-                                            comboBox.Text = enumValue2.DisplayedValue;
-                                            comboBox.SelectedItem = oi;
+                                            comboBox.SelectedIndex = alEnumValues.IndexOf(enumValue2);
                                         }
                                     }
                                     break;
@@ -2248,24 +2251,122 @@ namespace ZALNOVIO.SDPlugin1
 
 #region "Raum-, Gewerk- und Kanalauswahl"
 
-        // Bis die Namen aus dem Gerät gezeigt werden, zeigen diese Auswahlen die Texte ihres Typs.
-        public ComboBox CreateComboBoxRaeume(LkPanelPosition _PanelPos, ref IDeviceParameter _parameter, int _nIndex)
-        {
-            return CreateComboBox(_PanelPos, ref _parameter, _nIndex);
-        }
+        private SortedList m_slChannelParameter = new SortedList();     // "Bezeichnung"-DeviceParameter je Kanalnummer
 
-        public ComboBox CreateComboBoxGewerke(LkPanelPosition _PanelPos, ref IDeviceParameter _parameter, int _nIndex)
-        {
-            return CreateComboBox(_PanelPos, ref _parameter, _nIndex);
-        }
-
-        public ComboBox CreateComboBoxKanaele(LkPanelPosition _PanelPos, ref IDeviceParameter _parameter, int _nIndex)
-        {
-            return CreateComboBox(_PanelPos, ref _parameter, _nIndex);
-        }
-
+        /// <summary>
+        /// Sammelt nach dem Einlesen den "Bezeichnung"-DeviceParameter jedes Kanals (unter der Seite "Kanal n"), nach Kanalnummer
+        /// </summary>
         private void FillChannelParameterList()
         {
+#if DEBUG
+            Log_Info("Function " + new StackFrame().GetMethod().Name + "(...) Start");
+#endif
+            IDeviceParameters iDevParameters = _theDevice.DeviceParameters;
+            int nKanal;
+
+            m_slChannelParameter.Clear();
+
+            foreach (IUIParameter uiPara in _theDevice.ApplicationProgram.UIParameters)
+            {
+                if (uiPara.Name == LkUiKonstanten.sNameKanal)
+                {
+                    // Seite des Kanals suchen
+
+                    IUIParameter uiPage = uiPara.ParentParameter;
+                    while (uiPage != null && !uiPage.IsPageParameter)
+                        uiPage = uiPage.ParentParameter;
+
+                    if (uiPage != null && uiPage.Name.StartsWith(LkUiKonstanten.sNameKanalBase)
+                        && Int32.TryParse(uiPage.Name.Substring(LkUiKonstanten.sNameKanalBase.Length), out nKanal))
+                    {
+                        m_slChannelParameter[nKanal] = GetDeviceParameterFromKey(uiPara._Key, iDevParameters);
+                    }
+                }
+            }
+
+            Log_Info("Kanalbezeichnungen gefunden: " + m_slChannelParameter.Count);
+#if DEBUG
+            Log_Info("Function " + new StackFrame().GetMethod().Name + "(...) Ende");
+#endif
+        }
+
+        /// <summary>
+        /// Liefert den DeviceParameter, dessen UI-Parameter diesen Namen hat (z.B. NameRaum2), sonst null
+        /// </summary>
+        private IDeviceParameter GetDeviceParameterFromName(string _sName)
+        {
+            foreach (LkUiDeviceParameter lkuiDevPara in m_alBufferDeviceParameter)
+            {
+                if (lkuiDevPara.m_DeviceParameter.Parameter.Name == _sName)
+                    return lkuiDevPara.m_DeviceParameter;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Eintrag n zeigt den Wert des n. Namensparameters; ist er leer (oder fehlt er), bleibt der Text des Typs
+        /// </summary>
+        private void SetComboBoxNames(ComboBox _comboBox, ArrayList _alNameParameters)
+        {
+            int nSelected = _comboBox.SelectedIndex;
+
+            _comboBox.SelectedIndexChanged -= new EventHandler(comboBox_SelectedIndexChanged);
+
+            for (int i = 0; i < _comboBox.Items.Count; i++)
+            {
+                IDeviceParameter iNamePara = (IDeviceParameter)_alNameParameters[i];
+
+                if (iNamePara != null && Convert.ToString(iNamePara.Value) != "")
+                    _comboBox.Items[i] = Convert.ToString(iNamePara.Value);
+            }
+
+            _comboBox.SelectedIndex = nSelected;
+            _comboBox.SelectedIndexChanged += new EventHandler(comboBox_SelectedIndexChanged);
+        }
+
+        /// <summary>
+        /// Combobox wie CreateComboBox, Eintrag n zeigt den Namen von Raum n (NameRaum n)
+        /// </summary>
+        public ComboBox CreateComboBoxRaeume(LkPanelPosition _PanelPos, ref IDeviceParameter _parameter, int _nIndex)
+        {
+            ComboBox comboBox = CreateComboBox(_PanelPos, ref _parameter, _nIndex);
+            ArrayList alNames = new ArrayList();
+
+            for (int i = 1; i <= comboBox.Items.Count; i++)
+                alNames.Add(GetDeviceParameterFromName(LkUiKonstanten.sNameRaum + i));
+
+            SetComboBoxNames(comboBox, alNames);
+            return comboBox;
+        }
+
+        /// <summary>
+        /// Combobox wie CreateComboBox, Eintrag n zeigt den Namen von Gewerk n (NameGewerk n)
+        /// </summary>
+        public ComboBox CreateComboBoxGewerke(LkPanelPosition _PanelPos, ref IDeviceParameter _parameter, int _nIndex)
+        {
+            ComboBox comboBox = CreateComboBox(_PanelPos, ref _parameter, _nIndex);
+            ArrayList alNames = new ArrayList();
+
+            for (int i = 1; i <= comboBox.Items.Count; i++)
+                alNames.Add(GetDeviceParameterFromName(LkUiKonstanten.sNameGewerk + i));
+
+            SetComboBoxNames(comboBox, alNames);
+            return comboBox;
+        }
+
+        /// <summary>
+        /// Combobox wie CreateComboBox, Eintrag n zeigt die Bezeichnung von Kanal n
+        /// </summary>
+        public ComboBox CreateComboBoxKanaele(LkPanelPosition _PanelPos, ref IDeviceParameter _parameter, int _nIndex)
+        {
+            ComboBox comboBox = CreateComboBox(_PanelPos, ref _parameter, _nIndex);
+            ArrayList alNames = new ArrayList();
+
+            for (int i = 1; i <= comboBox.Items.Count; i++)
+                alNames.Add(m_slChannelParameter[i]);
+
+            SetComboBoxNames(comboBox, alNames);
+            return comboBox;
         }
 
 #endregion
