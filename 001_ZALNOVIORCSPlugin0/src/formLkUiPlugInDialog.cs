@@ -305,10 +305,10 @@ namespace ZALNOVIO.RCSPlugin0
             uint nLCID;
             localizeHelp.GetDefaultLCID(out nLCID);
 
-            m_sHelpFile = Path.GetDirectoryName(m_sBaseName) + " \\" + Path.GetFileNameWithoutExtension(m_sBaseName) + "_" + nLCID.ToString() + ".rtf";
+            m_sHelpFile = Path.GetDirectoryName(m_sBaseName) + "\\" + Path.GetFileNameWithoutExtension(m_sBaseName) + "_" + nLCID.ToString() + ".rtf";
 
             if (!File.Exists(m_sHelpFile))
-                 m_sHelpFile = Path.GetDirectoryName(m_sBaseName) + " \\" + Path.GetFileNameWithoutExtension(m_sBaseName) + "_" + m_sDefaultLCID + ".rtf";
+                 m_sHelpFile = Path.GetDirectoryName(m_sBaseName) + "\\" + Path.GetFileNameWithoutExtension(m_sBaseName) + "_" + m_sDefaultLCID + ".rtf";
 
 			Log_Info("Starte Konstruktor für FormLDC");
 			formLDC = new FormLDC(this);
@@ -4438,11 +4438,11 @@ namespace ZALNOVIO.RCSPlugin0
 
             // hier falls en Text file da ist
 
-            strSubFolder = Path.GetDirectoryName(m_sBaseName) + " \\" + Path.GetFileNameWithoutExtension(m_sBaseName);
+            strSubFolder = Path.GetDirectoryName(m_sBaseName) + "\\" + Path.GetFileNameWithoutExtension(m_sBaseName);
             string sXmlFileName = strSubFolder + "_Txt_" + nLid.ToString() + ".conf";
 
             if (!File.Exists(sXmlFileName))
-                sXmlFileName = Path.GetDirectoryName(m_sBaseName) + " \\" + Path.GetFileNameWithoutExtension(m_sBaseName) + "_Txt_" + m_sDefaultLCID + ".conf";
+                sXmlFileName = Path.GetDirectoryName(m_sBaseName) + "\\" + Path.GetFileNameWithoutExtension(m_sBaseName) + "_Txt_" + m_sDefaultLCID + ".conf";
 
             if (File.Exists(sXmlFileName))
             {
