@@ -101,5 +101,34 @@ namespace Plugins.Tests
     }
 
     public static void Close( Form dialog, string button ) { Find<Button>( dialog, button ).PerformClick(); }
+
+    /// <summary>
+    /// Once a file dialog opens, types fileName into its name box and accepts it. Mono's file view loads thumbnails
+    /// on a thread that holds a lock while it waits for the UI thread, and accepting takes that lock: the thumbnails
+    /// are stopped first, when the lock is free, and the dialog is accepted one tick later.
+    /// </summary>
+    public static void AnswerFileDialog( string fileName )
+    {
+      const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+      bool stopped = false;
+      var timer = new System.Windows.Forms.Timer { Interval = 50 };
+      timer.Tick += ( s, e ) =>
+      {
+        Form form = Application.OpenForms.Cast<Form>().FirstOrDefault( f => f.Visible && f.GetType().Name == "DialogForm" );
+        if( form == null ) return;
+        var dialog = (FileDialog)form.GetType().GetField( "owner", flags ).GetValue( form );
+        object view = typeof( FileDialog ).GetField( "mwfFileView", flags ).GetValue( dialog );
+        object thumbs = view.GetType().GetField( "thumbCreator", flags ).GetValue( view );
+        object gate = thumbs == null ? null : thumbs.GetType().GetField( "lockobject", flags ).GetValue( thumbs );
+        if( gate == null || !Monitor.TryEnter( gate ) ) return;
+        thumbs.GetType().GetField( "stopped", flags ).SetValue( thumbs, true );
+        Monitor.Exit( gate );
+        if( !stopped ) { stopped = true; return; }
+        timer.Stop();
+        ( (ComboBox)typeof( FileDialog ).GetField( "fileNameComboBox", flags ).GetValue( dialog ) ).Text = fileName;
+        ( (Button)typeof( FileDialog ).GetField( "openSaveButton", flags ).GetValue( dialog ) ).PerformClick();
+      };
+      timer.Start();
+    }
   }
 }
