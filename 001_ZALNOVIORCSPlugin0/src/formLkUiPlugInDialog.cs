@@ -1608,7 +1608,7 @@ namespace ZALNOVIO.RCSPlugin0
                         if (!m_fShowHelpIndex)      // Bei Wert fArea=false wird der Helpindex nicht mitangezeigt 
                             nOffset = sHelpPathId.Length + 1;
 
-                        nEndText = rtxt.Find(m_sHelpIdentifier, nStartText + nOffset, RichTextBoxFinds.WholeWord);
+                        nEndText = rtxt.Find(m_sHelpIdentifier, nStartText + nOffset, RichTextBoxFinds.None);
 
 
                         if (nEndText < 0)       // EOF 
