@@ -62,7 +62,7 @@ namespace Plugins.Tests
       string[] names = null;
       Type[] kinds = null;
       System.Drawing.Size picture = System.Drawing.Size.Empty;
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog =>
       {
         RcsPage.Select( dialog, "General" );
         names = RcsPage.Names( dialog );
@@ -85,7 +85,7 @@ namespace Plugins.Tests
     {
       bool shown = false, table = true;
       string text = null;
-      Ui.Run( new LkUiPlugInAdapter(), Ui.LoadDevice( "RCS.xml" ), dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), Ui.LoadDevice( "RCS.xml" ), dialog =>
       {
         RcsPage.Select( dialog, "Texts" );
         RcsPage.Select( dialog, "Empty page" );
@@ -111,7 +111,7 @@ namespace Plugins.Tests
       ( (IDeviceParameter)device.Parameters.GetObject( "P-121" ) ).Value = extended;
       ( (IDeviceParameter)device.Parameters.GetObject( "P-126" ) ).Value = level;
       string[] names = null;
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog =>
       {
         RcsPage.Select( dialog, "Functions" );
         names = RcsPage.Names( dialog );
@@ -124,7 +124,7 @@ namespace Plugins.Tests
     public void ExpandingANodeBuildsItsChildrenOnDemand()
     {
       string[] before = null, after = null, grandchild = null;
-      Ui.Run( new LkUiPlugInAdapter(), Ui.LoadDevice( "RCS.xml" ), dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), Ui.LoadDevice( "RCS.xml" ), dialog =>
       {
         TreeNode functions = RcsPage.Node( dialog, "Functions" );
         before = functions.Nodes.Cast<TreeNode>().Select( n => n.Text ).ToArray();

@@ -43,7 +43,7 @@ namespace Plugins.Tests
       Device device = Ui.LoadDevice( "RCS.xml" );
       BusDevice bus = BusDevice.Bus[Address];
       change?.Invoke( bus );
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog =>
       {
         FormLDC ldc = Ui.Field<FormLDC>( dialog, "formLDC" );
         ldc.m_sFilenameText = textFile;

@@ -24,7 +24,7 @@ namespace Plugins.Tests
     static Device OnPage( string page, Action<Form> script, Device device = null, DialogResult answer = DialogResult.OK )
     {
       device = device ?? Ui.LoadDevice( "RCS.xml" );
-      Assert.Null( Ui.Run( new LkUiPlugInAdapter(), device, dialog =>
+      Assert.Null( Ui.Run( () => new LkUiPlugInAdapter(), device, dialog =>
       {
         RcsPage.Select( dialog, page );
         script( dialog );

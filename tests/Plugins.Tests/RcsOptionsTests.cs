@@ -75,7 +75,7 @@ namespace Plugins.Tests
     public void FirstStartWritesTheOptionsFileWithTheDefaults()
     {
       File.Delete( Conf );
-      Ui.Run( new LkUiPlugInAdapter(), Rcs(), dialog => Ui.Close( dialog, "buttonCancel" ) );
+      Ui.Run( () => new LkUiPlugInAdapter(), Rcs(), dialog => Ui.Close( dialog, "buttonCancel" ) );
       Assert.Equal( "HelpIndex=False ShowCreateHelpButton=False DefaultHelpLanguageLCID=1031 HelpIdNestingLevel=3 CountDatabase=False "
         + "CheckDatabase=False MakeXmlDump=False BaseName=TSRTRPlugin.dll ShowParamIDs=False",
         string.Join( " ", XDocument.Load( Conf ).Root.Elements().Select( e => e.Name + "=" + e.Attribute( "id" ).Value ) ) );
@@ -88,7 +88,7 @@ namespace Plugins.Tests
       Device device = Rcs();
       string node = null, row = null;
       bool buttons = false;
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog =>
       {
         TreeNode texts = Node( dialog, "Texts" );
         node = texts.Text;
@@ -107,7 +107,7 @@ namespace Plugins.Tests
     {
       Options( "HelpIndex=maybe" );
       bool opened = false;
-      Ui.Run( new LkUiPlugInAdapter(), Rcs(), dialog => { opened = true; Ui.Close( dialog, "buttonCancel" ); } );
+      Ui.Run( () => new LkUiPlugInAdapter(), Rcs(), dialog => { opened = true; Ui.Close( dialog, "buttonCancel" ); } );
       Assert.StartsWith( Conf + ": ", Assert.Single( Ui.Messages ) );
       Assert.True( opened );
     }
@@ -121,7 +121,7 @@ namespace Plugins.Tests
     {
       Environment.SetEnvironmentVariable( "ETS_LCID", lcid );
       string help = null;
-      Ui.Run( new LkUiPlugInAdapter(), Rcs(), dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), Rcs(), dialog =>
       {
         Ui.Find<TreeView>( dialog, "treeViewParameter" ).SelectedNode = Node( dialog, "Texts" );
         Raise( Ui.AllControls( dialog ).OfType<Label>().First( l => l.Text == "Line 1" ), "OnClick" );
@@ -137,7 +137,7 @@ namespace Plugins.Tests
       Options( "BaseName=RcsHelpTest.dll", "DefaultHelpLanguageLCID=1036", "HelpIdNestingLevel=2", "HelpIndex=True" );
       Beside( "RcsHelpTest_1036.rtf", "{\\rtf1\\ansi\n#id\\\\Root\\\\Texts\\\\151\\par\nZeile eins\\par\n#id\\par\n#id\\\\Root\\\\Texts\\\\152\\par\nInfo\\par\n}" );
       string help = null;
-      Ui.Run( new LkUiPlugInAdapter(), Rcs(), dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), Rcs(), dialog =>
       {
         Ui.Find<TreeView>( dialog, "treeViewParameter" ).SelectedNode = Node( dialog, "Texts" );
         Raise( Ui.AllControls( dialog ).OfType<TextBox>().First( t => t.Text == "Living room" ), "OnEnter" );
@@ -160,7 +160,7 @@ namespace Plugins.Tests
       string viewer = Beside( "viewer.sh", "#!/bin/sh\necho \"$1\" > \"$0.out\"\n" ), seen = Beside( "viewer.sh.out" );
       System.Diagnostics.Process.Start( "chmod", "+x " + viewer ).WaitForExit();
       Environment.SetEnvironmentVariable( "MONO_HELP_VIEWER", viewer );
-      Ui.Run( new LkUiPlugInAdapter(), Rcs(), dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), Rcs(), dialog =>
       {
         Ui.Close( dialog, "buttonHelp" );
         Ui.Close( dialog, "buttonCancel" );
@@ -178,7 +178,7 @@ namespace Plugins.Tests
       Options( "ShowCreateHelpButton=True" );
       Device device = Rcs( "P-151=Kitchen", "P-104=99" );   // and P-121, P-123 differ from their defaults in the file
       bool rebuilt = false;
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog =>
       {
         TreeNode before = Node( dialog, "Texts" );
         Ui.Close( dialog, "buttonStandard" );
@@ -202,7 +202,7 @@ namespace Plugins.Tests
       Options( "ShowCreateHelpButton=True" );
       Device device = Rcs();
       string template = Beside( "RcsHelpTemplate.txt" );
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog =>
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog =>
       {
         Ui.AnswerFileDialog( template );
         Ui.Close( dialog, "BtnCreateHelp" );
@@ -224,7 +224,7 @@ namespace Plugins.Tests
       int all = device.Parameters.Count;
       if( lacking ) device.Parameters.Remove( Value( device, "P-141" ) );
       bool opened = false;
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog => { opened = true; Ui.Close( dialog, "buttonCancel" ); } );
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog => { opened = true; Ui.Close( dialog, "buttonCancel" ); } );
       Assert.True( opened );
       Assert.Equal( lacking ? new[] { "Error: Number of Database and Device Parameters is different\r\n\r\nCheck Your .vd4 file!\r\n\r\n"
         + "Database Parameters: " + all + "\r\n\r\nDevice Parameters: " + ( all - 1 ) } : new string[0], Ui.Messages );
@@ -235,7 +235,7 @@ namespace Plugins.Tests
     {
       Options( "MakeXmlDump=True" );
       string dump = Beside( "RCSPlugin0.ValTexte" );
-      Ui.Run( new LkUiPlugInAdapter(), Rcs(), dialog => Ui.Close( dialog, "buttonCancel" ) );
+      Ui.Run( () => new LkUiPlugInAdapter(), Rcs(), dialog => Ui.Close( dialog, "buttonCancel" ) );
       return dump;
     }
 
@@ -254,7 +254,7 @@ namespace Plugins.Tests
     {
       Environment.SetEnvironmentVariable( "ETS_LCID", lcid );
       Device device = Rcs( "P-39=1" );
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog => Ui.Close( dialog, "buttonOK" ) );
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog => Ui.Close( dialog, "buttonOK" ) );
       Assert.Equal( "Wohnzimmer", Value( device, "P-151" ).Value );
       Assert.Equal( "Zum Schalten drücken", Value( device, "P-152" ).Value );
       Assert.Equal( 0, Value( device, "P-39" ).Value );
@@ -268,7 +268,7 @@ namespace Plugins.Tests
       Options();
       Environment.SetEnvironmentVariable( "ETS_LCID", "1033" );
       Device device = Rcs( "P-39=1" );
-      Ui.Run( new LkUiPlugInAdapter(), device, dialog => Ui.Close( dialog, "buttonOK" ) );
+      Ui.Run( () => new LkUiPlugInAdapter(), device, dialog => Ui.Close( dialog, "buttonOK" ) );
       Assert.Equal( "Küche", Value( device, "P-151" ).Value );
       Assert.Equal( "Press to switch", Value( device, "P-152" ).Value );
     }

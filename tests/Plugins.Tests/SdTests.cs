@@ -17,7 +17,7 @@ namespace Plugins.Tests
   {
     public static Exception Run( Device device, Action<Form> script, DialogResult answer = DialogResult.OK )
     {
-      return Ui.Run( new LkUiPlugInAdapter(), device, script, answer );
+      return Ui.Run( () => new LkUiPlugInAdapter(), device, script, answer );
     }
 
     public static IDeviceParameter Para( Device device, string key ) { return device.Parameters.First( p => p._Key == key ); }

@@ -30,11 +30,11 @@ namespace Plugins.Tests
     }
 
     /// <summary>
-    /// Creates the adapter, hands it the device and shows the dialog as the host does; script runs once the
+    /// Creates the adapter on the dialog's thread, hands it the device and shows the dialog as the host does; script runs once the
     /// dialog is shown and must close it. Message boxes are answered with answer; their texts are kept in
     /// Messages. Returns the COMException the adapter threw, or null for OK.
     /// </summary>
-    public static Exception Run( IDeviceParameterDialog adapter, Device device, Action<Form> script, DialogResult answer = DialogResult.OK )
+    public static Exception Run( Func<IDeviceParameterDialog> createAdapter, Device device, Action<Form> script, DialogResult answer = DialogResult.OK )
     {
       Exception result = null, failure = null;
       Messages.Clear();
@@ -56,6 +56,7 @@ namespace Plugins.Tests
         };
         steps.Start();
         object theDevice = device;
+        IDeviceParameterDialog adapter = createAdapter();
         adapter.SetObjects( 1, ref theDevice );
         var owner = new _RemotableHandle();
         try { adapter.ShowModal( ref owner ); }
