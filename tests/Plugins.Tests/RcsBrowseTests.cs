@@ -44,13 +44,6 @@ namespace Plugins.Tests
 
     public static T Control<T>( Form dialog, string name ) where T : Control { return (T)Rows( dialog ).Single( r => r.Key == name ).Value; }
 
-    /// <summary>Focus leaves the control, as when the user tabs or clicks elsewhere.</summary>
-    public static void Leave( Control c )
-    {
-      typeof( Control ).GetMethod( "OnLeave", BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( c, new object[] { EventArgs.Empty } );
-    }
-
-    public static object Value( Device device, string key ) { return ( (IDeviceParameter)device.Parameters.GetObject( key ) ).Value; }
   }
 
   public class RcsBrowseTests

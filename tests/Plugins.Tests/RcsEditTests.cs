@@ -47,7 +47,7 @@ namespace Plugins.Tests
       }, answer: DialogResult.Yes );
       Assert.Equal( new object[] { "Comfort", "Standby", "Night", "Frost protection" }, items );
       Assert.Equal( "Comfort", selected );
-      Assert.Equal( 3, RcsPage.Value( device, "P-103" ) );
+      Assert.Equal( 3, Ui.Parameter( device, "P-103" ).Value );
       Assert.Equal( new[] { AssocQuestion }, Ui.Messages );   // its object O-1 has a group address
     }
 
@@ -62,7 +62,7 @@ namespace Plugins.Tests
         shown = (string)mode.SelectedItem;
       }, answer: DialogResult.No );
       Assert.Equal( new[] { AssocQuestion }, Ui.Messages );
-      Assert.Equal( 0, RcsPage.Value( device, "P-103" ) );
+      Assert.Equal( 0, Ui.Parameter( device, "P-103" ).Value );
       Assert.Equal( "Comfort", shown );
     }
 
@@ -76,8 +76,8 @@ namespace Plugins.Tests
         extended.SelectedIndex = extended.Items.IndexOf( "Off" );
         names = RcsPage.Names( dialog );
       } );
-      Assert.Equal( 0, RcsPage.Value( device, "P-121" ) );
-      Assert.Equal( 5, RcsPage.Value( device, "P-123" ) );   // was 7, its default is 5
+      Assert.Equal( 0, Ui.Parameter( device, "P-121" ).Value );
+      Assert.Equal( 5, Ui.Parameter( device, "P-123" ).Value );   // was 7, its default is 5
       Assert.Equal( new[] { "Extended functions", "Basic delay (s)", "Level", "Up to level 2", "From level 2" }, names );
       Assert.Empty( Ui.Messages );   // Level's object O-2 has no group address
     }
@@ -91,10 +91,10 @@ namespace Plugins.Tests
         NumericUpDown delay = RcsPage.Control<NumericUpDown>( dialog, "Delay (s)" );
         limits = new[] { delay.Minimum, delay.Maximum, delay.Value };
         delay.Value = 120;
-        RcsPage.Leave( delay );
+        Ui.Raise( delay, "OnLeave" );
       } );
       Assert.Equal( new decimal[] { 1, 120, 10 }, limits );
-      Assert.Equal( 120, RcsPage.Value( device, "P-104" ) );
+      Assert.Equal( 120, Ui.Parameter( device, "P-104" ).Value );
     }
 
     // Type_Prozent_0...255 shows 0..100 and stores 0..255; the sample stores 128, shown as 50.
@@ -110,10 +110,10 @@ namespace Plugins.Tests
         NumericUpDown brightness = RcsPage.Control<NumericUpDown>( dialog, "Brightness (%)" );
         limits = new[] { brightness.Minimum, brightness.Maximum, brightness.Value };
         brightness.Value = percent;
-        RcsPage.Leave( brightness );
+        Ui.Raise( brightness, "OnLeave" );
       } );
       Assert.Equal( new decimal[] { 0, 100, 50 }, limits );
-      Assert.Equal( stored, RcsPage.Value( device, "P-105" ) );
+      Assert.Equal( stored, Ui.Parameter( device, "P-105" ).Value );
     }
 
     [Fact]
@@ -125,11 +125,11 @@ namespace Plugins.Tests
       {
         TextBox line = RcsPage.Control<TextBox>( dialog, "Line 1" );
         line.Text = "Kitchen";
-        typed = RcsPage.Value( device, "P-151" );
-        RcsPage.Leave( line );
+        typed = Ui.Parameter( device, "P-151" ).Value;
+        Ui.Raise( line, "OnLeave" );
       }, device );
       Assert.Equal( "Living room", typed );
-      Assert.Equal( "Kitchen", RcsPage.Value( device, "P-151" ) );
+      Assert.Equal( "Kitchen", Ui.Parameter( device, "P-151" ).Value );
     }
 
     // Type_Text0_Display's description gives 60 pixels: what does not fit is cut off with a beep.
@@ -143,12 +143,12 @@ namespace Plugins.Tests
         TextBox text = RcsPage.Control<TextBox>( dialog, "Display text" );
         foreach( char c in " room" ) text.Text += c;
         shown = text.Text;
-        RcsPage.Leave( text );
+        Ui.Raise( text, "OnLeave" );
       } );
       Assert.StartsWith( "Living", shown );
       Assert.True( shown.Length < "Living room".Length );
       Assert.Equal( "Living room".Length - shown.Length, (int)( BeepCount() - beeps ) );
-      Assert.Equal( shown, RcsPage.Value( device, "P-106" ) );
+      Assert.Equal( shown, Ui.Parameter( device, "P-106" ).Value );
     }
 
     [Fact]
@@ -160,14 +160,14 @@ namespace Plugins.Tests
         TextBox setpoint = RcsPage.Control<TextBox>( dialog, "Setpoint (°C)" ), hysteresis = RcsPage.Control<TextBox>( dialog, "Hysteresis (K)" );
         shown = new[] { setpoint.Text, hysteresis.Text, Local( 21.5 ), Local( 0.5 ) };
         setpoint.Text = Local( 22.5 );
-        RcsPage.Leave( setpoint );
+        Ui.Raise( setpoint, "OnLeave" );
         hysteresis.Text = Local( 1.5 );
-        RcsPage.Leave( hysteresis );
+        Ui.Raise( hysteresis, "OnLeave" );
       } );
       Assert.Equal( shown[2], shown[0] );
       Assert.Equal( shown[3], shown[1] );
-      Assert.Equal( 0x41B40000, RcsPage.Value( device, "P-107" ) );      // 22.5f as Int32 bits
-      Assert.Equal( (short)150, RcsPage.Value( device, "P-108" ) );      // KNX 2-byte float: 150 * 0.01 * 2^0
+      Assert.Equal( 0x41B40000, Ui.Parameter( device, "P-107" ).Value );      // 22.5f as Int32 bits
+      Assert.Equal( (short)150, Ui.Parameter( device, "P-108" ).Value );      // KNX 2-byte float: 150 * 0.01 * 2^0
       Assert.Empty( Ui.Messages );
     }
 
@@ -185,13 +185,13 @@ namespace Plugins.Tests
         TextBox box = RcsPage.Control<TextBox>( dialog, name );
         double number;
         box.Text = double.TryParse( typed, NumberStyles.Float, CultureInfo.InvariantCulture, out number ) ? Local( number ) : typed;
-        RcsPage.Leave( box );
+        Ui.Raise( box, "OnLeave" );
         shown = box.Text;
         expected = Local( double.Parse( old, CultureInfo.InvariantCulture ) );
       } );
       Assert.Equal( new[] { Invalid }, Ui.Messages );
       Assert.Equal( expected, shown );
-      Assert.Equal( stored, Convert.ToInt32( RcsPage.Value( device, key ) ) );
+      Assert.Equal( stored, Convert.ToInt32( Ui.Parameter( device, key ).Value ) );
     }
 
     // The encodings at their edges, with the types' ranges widened: LFloat keeps the float's bits (a negative
@@ -211,10 +211,10 @@ namespace Plugins.Tests
       {
         TextBox box = RcsPage.Control<TextBox>( dialog, name );
         box.Text = Local( double.Parse( typed, CultureInfo.InvariantCulture ) );
-        RcsPage.Leave( box );
+        Ui.Raise( box, "OnLeave" );
       }, device );
       Assert.Empty( Ui.Messages );
-      Assert.Equal( stored, Convert.ToInt32( RcsPage.Value( device, key ) ) );
+      Assert.Equal( stored, Convert.ToInt32( Ui.Parameter( device, key ).Value ) );
     }
 
     [Fact]

@@ -51,20 +51,13 @@ namespace Plugins.Tests
     {
       Device device = Ui.LoadDevice( "RCS.xml" );
       foreach( string kv in keyValues )
-        Value( device, kv.Split( '=' )[0] ).Value = kv.Split( '=' )[1];
+        Ui.Parameter( device, kv.Split( '=' )[0] ).Value = kv.Split( '=' )[1];
       return device;
     }
-
-    static IDeviceParameter Value( Device device, string key ) { return (IDeviceParameter)device.Parameters.GetObject( key ); }
 
     static TreeNode Node( Form dialog, string text )
     {
       return Ui.Find<TreeView>( dialog, "treeViewParameter" ).Nodes[0].Nodes.Cast<TreeNode>().First( n => n.Text.EndsWith( text ) );
-    }
-
-    static void Raise( Control control, string handler )
-    {
-      typeof( Control ).GetMethod( handler, BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( control, new object[] { EventArgs.Empty } );
     }
 
     static string HelpText( Form dialog ) { return Ui.Find<RichTextBox>( dialog, "richTextBoxHelp" ).Text.Trim(); }
@@ -97,8 +90,8 @@ namespace Plugins.Tests
         buttons = Ui.Find<Button>( dialog, "BtnCreateHelp" ).Visible && Ui.Find<Button>( dialog, "buttonStandard" ).Visible;
         Ui.Close( dialog, "buttonCancel" );
       } );
-      Assert.Equal( "150 " + Value( device, "P-Texts" ).Parameter.UniqueNumber + " Texts", node );
-      Assert.Equal( "151 " + Value( device, "P-151" ).Parameter.UniqueNumber + " Line 1", row );
+      Assert.Equal( "150 " + Ui.Parameter( device, "P-Texts" ).Parameter.UniqueNumber + " Texts", node );
+      Assert.Equal( "151 " + Ui.Parameter( device, "P-151" ).Parameter.UniqueNumber + " Line 1", row );
       Assert.True( buttons );
     }
 
@@ -124,7 +117,7 @@ namespace Plugins.Tests
       Ui.Run( () => new LkUiPlugInAdapter(), Rcs(), dialog =>
       {
         Ui.Find<TreeView>( dialog, "treeViewParameter" ).SelectedNode = Node( dialog, "Texts" );
-        Raise( Ui.AllControls( dialog ).OfType<Label>().First( l => l.Text == "Line 1" ), "OnClick" );
+        Ui.Raise( Ui.AllControls( dialog ).OfType<Label>().First( l => l.Text == "Line 1" ), "OnClick" );
         help = HelpText( dialog );
         Ui.Close( dialog, "buttonCancel" );
       } );
@@ -140,7 +133,7 @@ namespace Plugins.Tests
       Ui.Run( () => new LkUiPlugInAdapter(), Rcs(), dialog =>
       {
         Ui.Find<TreeView>( dialog, "treeViewParameter" ).SelectedNode = Node( dialog, "Texts" );
-        Raise( Ui.AllControls( dialog ).OfType<TextBox>().First( t => t.Text == "Living room" ), "OnEnter" );
+        Ui.Raise( Ui.AllControls( dialog ).OfType<TextBox>().First( t => t.Text == "Living room" ), "OnEnter" );
         help = HelpText( dialog );
         Ui.Close( dialog, "buttonCancel" );
       } );
@@ -222,7 +215,7 @@ namespace Plugins.Tests
       Options( "CountDatabase=True", "CheckDatabase=True" );
       Device device = Rcs();
       int all = device.Parameters.Count;
-      if( lacking ) device.Parameters.Remove( Value( device, "P-141" ) );
+      if( lacking ) device.Parameters.Remove( Ui.Parameter( device, "P-141" ) );
       bool opened = false;
       Ui.Run( () => new LkUiPlugInAdapter(), device, dialog => { opened = true; Ui.Close( dialog, "buttonCancel" ); } );
       Assert.True( opened );
@@ -255,9 +248,9 @@ namespace Plugins.Tests
       Environment.SetEnvironmentVariable( "ETS_LCID", lcid );
       Device device = Rcs( "P-39=1" );
       Ui.Run( () => new LkUiPlugInAdapter(), device, dialog => Ui.Close( dialog, "buttonOK" ) );
-      Assert.Equal( "Wohnzimmer", Value( device, "P-151" ).Value );
-      Assert.Equal( "Zum Schalten drücken", Value( device, "P-152" ).Value );
-      Assert.Equal( 0, Value( device, "P-39" ).Value );
+      Assert.Equal( "Wohnzimmer", Ui.Parameter( device, "P-151" ).Value );
+      Assert.Equal( "Zum Schalten drücken", Ui.Parameter( device, "P-152" ).Value );
+      Assert.Equal( 0, Ui.Parameter( device, "P-39" ).Value );
     }
 
     [Fact]
@@ -269,8 +262,8 @@ namespace Plugins.Tests
       Environment.SetEnvironmentVariable( "ETS_LCID", "1033" );
       Device device = Rcs( "P-39=1" );
       Ui.Run( () => new LkUiPlugInAdapter(), device, dialog => Ui.Close( dialog, "buttonOK" ) );
-      Assert.Equal( "Küche", Value( device, "P-151" ).Value );
-      Assert.Equal( "Press to switch", Value( device, "P-152" ).Value );
+      Assert.Equal( "Küche", Ui.Parameter( device, "P-151" ).Value );
+      Assert.Equal( "Press to switch", Ui.Parameter( device, "P-152" ).Value );
     }
   }
 }

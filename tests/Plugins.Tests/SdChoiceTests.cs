@@ -49,7 +49,7 @@ namespace Plugins.Tests
         Ui.Close( dialog, "buttonOK" );
       } );
       Assert.Equal( "Küche", entry );
-      Assert.Equal( 2, Convert.ToInt32( Sd.Para( device, key ).Value ) );
+      Assert.Equal( 2, Convert.ToInt32( Ui.Parameter( device, key ).Value ) );
     }
 
     [Fact]

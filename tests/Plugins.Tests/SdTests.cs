@@ -20,8 +20,6 @@ namespace Plugins.Tests
       return Ui.Run( () => new LkUiPlugInAdapter(), device, script, answer );
     }
 
-    public static IDeviceParameter Para( Device device, string key ) { return device.Parameters.First( p => p._Key == key ); }
-
     /// <summary>Selects the tree node reached by these texts below the root, expanding on the way.</summary>
     public static TreeNode Select( Form dialog, params string[] path )
     {
@@ -179,7 +177,7 @@ namespace Plugins.Tests
         shown = box.Text;
         Ui.Close( dialog, "buttonOK" );
       } );
-      Assert.Equal( stored, Convert.ToInt32( Sd.Para( device, key ).Value ) );
+      Assert.Equal( stored, Convert.ToInt32( Ui.Parameter( device, key ).Value ) );
       bool valid = input != "abc" && input != "150";
       Assert.Equal( valid ? new string[0] : new[] { "Achtung: Der Wert ist ungültig." }, Ui.Messages );
       if( !valid ) Assert.Equal( before, shown );
@@ -204,7 +202,7 @@ namespace Plugins.Tests
       Assert.StartsWith( shown, input );
       Assert.InRange( shown.Length, 1, input.Length - 1 );
       Assert.True( BeepCount() > beeps );
-      Assert.Equal( shown, Sd.Para( device, "P-106" ).Value );
+      Assert.Equal( shown, Ui.Parameter( device, "P-106" ).Value );
     }
 
     [Theory]
@@ -221,7 +219,7 @@ namespace Plugins.Tests
         Sd.Handle( dialog, "numericUpDown_Leave", box );
         Ui.Close( dialog, "buttonOK" );
       } );
-      Assert.Equal( stored, Convert.ToInt32( Sd.Para( device, key ).Value ) );
+      Assert.Equal( stored, Convert.ToInt32( Ui.Parameter( device, key ).Value ) );
     }
 
     [Fact]
@@ -242,8 +240,8 @@ namespace Plugins.Tests
       Assert.DoesNotContain( "Grundverzögerung (s)", before );
       Assert.Contains( "Grundverzögerung (s)", after );
       Assert.DoesNotContain( "Erweiterte Verzögerung (s)", after );
-      Assert.Equal( 0, Convert.ToInt32( Sd.Para( device, "P-121" ).Value ) );
-      Assert.Equal( 5, Convert.ToInt32( Sd.Para( device, "P-123" ).Value ) );
+      Assert.Equal( 0, Convert.ToInt32( Ui.Parameter( device, "P-121" ).Value ) );
+      Assert.Equal( 5, Convert.ToInt32( Ui.Parameter( device, "P-123" ).Value ) );
     }
 
     [Fact]
@@ -260,7 +258,7 @@ namespace Plugins.Tests
         Ui.Close( dialog, "buttonOK" );
       }, DialogResult.Yes );
       Assert.Equal( new[] { "Achtung: Diese Änderung löscht Gruppenzuordnungen. Fortfahren?" }, Ui.Messages );
-      Assert.Equal( 2, Convert.ToInt32( Sd.Para( device, "P-103" ).Value ) );
+      Assert.Equal( 2, Convert.ToInt32( Ui.Parameter( device, "P-103" ).Value ) );
       Assert.Equal( "Nacht", text );
     }
 
@@ -285,12 +283,12 @@ namespace Plugins.Tests
     public void PluginInitWritesTheSdTextsUnlessADumpIsMade( string options, string line )
     {
       Device device = Ui.LoadDevice( "SD.xml" );
-      Sd.Para( device, "P-39" ).Value = 1;
+      Ui.Parameter( device, "P-39" ).Value = 1;
       Sd.WithFiles( () => Sd.Run( device, dialog => Ui.Close( dialog, "buttonOK" ) ),
         "SDPlugin1.conf", Sd.Conf( options ), "SDPlugin1.ValTexte", null,
         "SDPlugin1_Txt_1031.conf", "<SD><App0x5B02_0x12><sRootAllgemein path=\"Root\\Allgemein\\Zeile\" value=\"Flur\" /></App0x5B02_0x12></SD>" );
-      Assert.Equal( line, Sd.Para( device, "P-106" ).Value );
-      Assert.Equal( 0, Convert.ToInt32( Sd.Para( device, "P-39" ).Value ) );
+      Assert.Equal( line, Ui.Parameter( device, "P-106" ).Value );
+      Assert.Equal( 0, Convert.ToInt32( Ui.Parameter( device, "P-39" ).Value ) );
     }
 
     [Theory]
@@ -299,7 +297,7 @@ namespace Plugins.Tests
     public void TheDatabaseCheckReportsMissingDeviceParameters( bool remove, int messages )
     {
       Device device = Ui.LoadDevice( "SD.xml" );
-      if( remove ) device.Parameters.Remove( Sd.Para( device, "P-112" ) );
+      if( remove ) device.Parameters.Remove( Ui.Parameter( device, "P-112" ) );
       EIBA.Interop.EtecFwk.LogSourceClass.Entries.Clear();
       Sd.WithFiles( () => Sd.Run( device, dialog => Ui.Close( dialog, "buttonOK" ) ),
         "SDPlugin1.conf", Sd.Conf( "<CountDatabase id=\"True\" /><CheckDatabase id=\"True\" />" ) );
@@ -315,7 +313,7 @@ namespace Plugins.Tests
     public void ReadDatabaseWarnsOfAnInvalidSettingsFlag( string key, string warning )
     {
       Device device = Ui.LoadDevice( "SD.xml" );
-      Sd.Para( device, key ).Value = 7;
+      Ui.Parameter( device, key ).Value = 7;
       Sd.Run( device, dialog => Ui.Close( dialog, "buttonOK" ) );
       Assert.Equal( new[] { "Reading Database: " + warning }, Ui.Messages );
     }

@@ -101,6 +101,14 @@ namespace Plugins.Tests
       return (T)owner.GetType().GetField( name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public ).GetValue( owner );
     }
 
+    public static IDeviceParameter Parameter( Device device, string key ) { return (IDeviceParameter)device.Parameters.GetObject( key ); }
+
+    /// <summary>Raises a control's event through its protected On... method, as a user's action would.</summary>
+    public static void Raise( Control control, string handler )
+    {
+      typeof( Control ).GetMethod( handler, BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( control, new object[] { EventArgs.Empty } );
+    }
+
     public static void Close( Form dialog, string button ) { Find<Button>( dialog, button ).PerformClick(); }
 
     /// <summary>
