@@ -2184,7 +2184,7 @@ namespace ZALNOVIO.RCSPlugin0
                                                 Log_Error("ParameterValue schreiben erneut fehlgeschlagen, Name: " + iDeviceParameter.Name + " Value: " + iDeviceParameter.Value);
                                                 MessageBox.Show("Error writing Database Value!\r\n\r\n" + ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                                 float16CNV_value = new KNXFloat();
-                                                float16CNV_value.SetValue((UInt16)Convert.ToUInt16(iDeviceParameter.Value));
+                                                float16CNV_value.SetValue((UInt16)Convert.ToInt16(iDeviceParameter.Value));
                                                 textBox.Text = string.Format("{0:G10}", float16CNV_value.GetFloat());  // Korrektur wegen Rundung auf 6 Nachkommastellen
                                             }
                                         }
@@ -2199,7 +2199,7 @@ namespace ZALNOVIO.RCSPlugin0
 
                                         Log_Info("Verbundene Objekte vorhanden und löschen nicht erlaubt");
                                         float16CNV_value = new KNXFloat();
-                                        float16CNV_value.SetValue((UInt16)Convert.ToUInt16(iDeviceParameter.Value));
+                                        float16CNV_value.SetValue((UInt16)Convert.ToInt16(iDeviceParameter.Value));
                                         textBox.Text = string.Format("{0:G10}", float16CNV_value.GetFloat());  // Korrektur wegen Rundung auf 6 Nachkommastellen
                                         break;
                                 }

@@ -66,6 +66,28 @@ namespace Plugins.Tests
       Assert.Equal( "Comfort", shown );
     }
 
+    // A negative KNX 2-byte float is stored as a negative short: 0x87CE is -0.5.
+    [Fact]
+    public void NoToTheAssociationQuestionBringsANegativeFloatBack()
+    {
+      Device device = Ui.LoadDevice( "RCS.xml" );
+      IDeviceParameter hysteresis = Ui.Parameter( device, "P-108" );
+      hysteresis.Value = unchecked( (short)0x87CE );
+      ( (UIParameter)hysteresis.Parameter ).Objects.Add( device.Program.Objects.First( o => o._Key == "O-1" ) );
+      string shown = null, expected = null;
+      OnPage( "General", dialog =>
+      {
+        TextBox box = RcsPage.Control<TextBox>( dialog, "Hysteresis (K)" );
+        box.Text = Local( 1 );
+        Ui.Raise( box, "OnLeave" );
+        shown = box.Text;
+        expected = Local( -0.5 );
+      }, device, DialogResult.No );
+      Assert.Equal( new[] { AssocQuestion }, Ui.Messages );
+      Assert.Equal( expected, shown );
+      Assert.Equal( unchecked( (short)0x87CE ), hysteresis.Value );
+    }
+
     [Fact]
     public void ADependentSwitchResetsWhatItsRuleNowHidesAndRebuildsThePage()
     {
