@@ -1941,8 +1941,8 @@ namespace ZALNOVIO.RCSPlugin0
                             uniMinValue = new Union_Int32_float();
                             uniMaxValue = new Union_Int32_float();
 
-                            uniMinValue.n32 = Int32.MinValue;
-                            uniMaxValue.n32 = Int32.MaxValue;
+                            uniMinValue.f32 = float.MinValue;
+                            uniMaxValue.f32 = float.MaxValue;
 
                             try
                             {

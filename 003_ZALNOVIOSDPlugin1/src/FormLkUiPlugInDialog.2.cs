@@ -154,10 +154,10 @@ namespace ZALNOVIO.SDPlugin1
                         Union_Int32_float min = new Union_Int32_float();
                         Union_Int32_float max = new Union_Int32_float();
 
-                        // These defaults stay in place if the description cannot be parsed. They
-                        // are bit patterns read back as floats through f32.
-                        min.n32 = Int32.MinValue;
-                        max.n32 = Int32.MaxValue;
+                        // These defaults, the float's own limits, stay in place if the description
+                        // cannot be parsed.
+                        min.f32 = float.MinValue;
+                        max.f32 = float.MaxValue;
 
                         // Check Min and Max Values
                         try

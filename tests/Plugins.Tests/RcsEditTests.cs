@@ -218,7 +218,9 @@ namespace Plugins.Tests
 
     // The encodings at their edges, with the types' ranges widened: LFloat keeps the float's bits (a negative
     // float gives a negative Int32); EIS5 has a sign bit, a 4-bit exponent and an 11-bit mantissa in hundredths.
+    // A description without limits leaves the whole float range, after a message.
     [Theory]
+    [InlineData( "Setpoint (°C)", "P-107", "", "-50", unchecked( (int)0xC2480000 ) )]
     [InlineData( "Setpoint (°C)", "P-107", "{-1035468800}{1120403456}", "100", 0x42C80000 )]
     [InlineData( "Setpoint (°C)", "P-107", "{-1035468800}{1120403456}", "-50", unchecked( (int)0xC2480000 ) )]
     [InlineData( "Hysteresis (K)", "P-108", "{-671088.64}{670760.96}", "20.47", 0x07FF )]
@@ -235,7 +237,7 @@ namespace Plugins.Tests
         box.Text = Local( double.Parse( typed, CultureInfo.InvariantCulture ) );
         Ui.Raise( box, "OnLeave" );
       }, device );
-      Assert.Empty( Ui.Messages );
+      Assert.Equal( range == "" ? new[] { "Warning: Error determining Min/Max Values!\r\n\r\nInvalid Min/Max String" } : new string[0], Ui.Messages );
       Assert.Equal( stored, Convert.ToInt32( Ui.Parameter( device, key ).Value ) );
     }
 

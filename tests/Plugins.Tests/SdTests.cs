@@ -184,6 +184,23 @@ namespace Plugins.Tests
     }
 
     [Fact]
+    public void ALongFloatWithoutLimitsInItsTypeTakesANegativeValue()
+    {
+      Device device = Ui.LoadDevice( "SD.xml" );
+      ( (ParameterTypeData)Ui.Parameter( device, "P-109" ).Parameter.ParameterType ).Description = "";
+      Sd.Run( device, dialog =>
+      {
+        Sd.Select( dialog, "Allgemein" );
+        TextBox box = (TextBox)Sd.Rows( dialog )["Sollwert (°C)"];
+        box.Text = Sd.Local( "-5" );
+        Sd.Handle( dialog, "textBox_Leave", box );
+        Ui.Close( dialog, "buttonOK" );
+      } );
+      Assert.Equal( new[] { "Warning: Error determining Min/Max Values!\r\n\r\nInvalid Min/Max String" }, Ui.Messages );
+      Assert.Equal( unchecked( (int)0xC0A00000 ), Convert.ToInt32( Ui.Parameter( device, "P-109" ).Value ) );
+    }
+
+    [Fact]
     public void TextBoxTrimsToItsPixelWidthBeepsAndStoresTheText()
     {
       Device device = Ui.LoadDevice( "SD.xml" );
