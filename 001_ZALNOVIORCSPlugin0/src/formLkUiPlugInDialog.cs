@@ -3020,7 +3020,7 @@ namespace ZALNOVIO.RCSPlugin0
 
 			dValue = Math.Round (dValue, 0, MidpointRounding.AwayFromZero);
 
-			if (dValue != Convert.ToDecimal(iDeviceParameter.Value))
+			if (dValue != (iDeviceParameter.Value is System.DBNull ? 0 : Convert.ToDecimal(iDeviceParameter.Value)))
             {
                 switch (CheckParameters(iDeviceParameter.Parameter))
                 {

@@ -317,8 +317,8 @@ namespace ZALNOVIO.SDPlugin1
             // away from zero, so 2.5 becomes 3.
             dValue = System.Math.Round(dValue, 0, MidpointRounding.AwayFromZero);
             // Nothing is written and no confirmation is asked for when the rounded value equals
-            // the stored one.
-            if (dValue != Convert.ToDecimal(parameter.Value))
+            // the stored one. A parameter without a stored value counts as 0, as its field shows.
+            if (dValue != (parameter.Value == DBNull.Value ? 0 : Convert.ToDecimal(parameter.Value)))
             {
                 // Only Yes writes the value and only No rolls the field back. Any other result
                 // leaves the edited value in the field without storing it.

@@ -119,22 +119,26 @@ namespace Plugins.Tests
       Assert.Equal( 120, Ui.Parameter( device, "P-104" ).Value );
     }
 
-    // Type_Prozent_0...255 shows 0..100 and stores 0..255; the sample stores 128, shown as 50.
+    // Type_Prozent_0...255 shows 0..100 and stores 0..255; the sample stores 128, shown as 50, and a parameter
+    // without a stored value shows 0.
     [Theory]
-    [InlineData( 0, 0 )]
-    [InlineData( 1, 3 )]
-    [InlineData( 100, 255 )]
-    public void APercentSpinBoxShowsPercentAndStores0To255( int percent, int stored )
+    [InlineData( 0, 0, false )]
+    [InlineData( 1, 3, false )]
+    [InlineData( 100, 255, false )]
+    [InlineData( 40, 102, true )]
+    public void APercentSpinBoxShowsPercentAndStores0To255( int percent, int stored, bool empty )
     {
       decimal[] limits = null;
-      Device device = OnPage( "General", dialog =>
+      Device device = Ui.LoadDevice( "RCS.xml" );
+      if( empty ) Ui.Parameter( device, "P-105" ).Value = DBNull.Value;
+      OnPage( "General", dialog =>
       {
         NumericUpDown brightness = RcsPage.Control<NumericUpDown>( dialog, "Brightness (%)" );
         limits = new[] { brightness.Minimum, brightness.Maximum, brightness.Value };
         brightness.Value = percent;
         Ui.Raise( brightness, "OnLeave" );
-      } );
-      Assert.Equal( new decimal[] { 0, 100, 50 }, limits );
+      }, device );
+      Assert.Equal( new decimal[] { 0, 100, empty ? 0 : 50 }, limits );
       Assert.Equal( stored, Ui.Parameter( device, "P-105" ).Value );
     }
 

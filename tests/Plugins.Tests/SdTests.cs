@@ -222,12 +222,15 @@ namespace Plugins.Tests
       Assert.Equal( shown, Ui.Parameter( device, "P-106" ).Value );
     }
 
+    // A parameter without a stored value shows 0.
     [Theory]
-    [InlineData( "Helligkeit (%)", "P-105", 100, 255 )]
-    [InlineData( "Verzögerung (s)", "P-104", 20, 20 )]
-    public void NumericUpDownStoresItsValuePercentAsRaw( string row, string key, int input, int stored )
+    [InlineData( "Helligkeit (%)", "P-105", 100, 255, false )]
+    [InlineData( "Verzögerung (s)", "P-104", 20, 20, false )]
+    [InlineData( "Helligkeit (%)", "P-105", 40, 102, true )]
+    public void NumericUpDownStoresItsValuePercentAsRaw( string row, string key, int input, int stored, bool empty )
     {
       Device device = Ui.LoadDevice( "SD.xml" );
+      if( empty ) Ui.Parameter( device, key ).Value = DBNull.Value;
       Sd.Run( device, dialog =>
       {
         Sd.Select( dialog, "Allgemein" );
