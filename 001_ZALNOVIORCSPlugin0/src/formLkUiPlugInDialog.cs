@@ -1039,7 +1039,7 @@ namespace ZALNOVIO.RCSPlugin0
                                               {
                                                   case 0:     lkUiPluginParameter.fPlugInInit = false; break;
                                                   case 1:     lkUiPluginParameter.fPlugInInit = true;
-                                                              iDeviceParameter.Value = 0;				// Reset für nächstes Mal
+                                                              if (!m_fMakeXmlDump) iDeviceParameter.Value = 0;	// Reset für nächstes Mal
                                                               break;
                                                   default:
                                                               string sNoticeBox = "Invalid Parameter Value for PlugInInit, assuming false";

@@ -415,7 +415,8 @@ namespace ZALNOVIO.SDPlugin1 {
                 break;
                 case 39:
                 // When this flag is 1, the device value is set back to 0 at once, so the one-time
-                // initialisation runs only on this opening and not on later ones.
+                // initialisation runs only on this opening and not on later ones. While a dump is
+                // made the initialisation is skipped, so the flag stays for a later opening.
                 int nPlugInInit = Convert.ToInt32(DevicePara.Value);
                 switch(nPlugInInit) {
                   case 0:
@@ -423,7 +424,7 @@ namespace ZALNOVIO.SDPlugin1 {
                   break;
                   case 1:
                   lkUiPluginParameter.fPlugInInit = true;
-                  DevicePara.Value = 0;
+                  if (!m_fMakeXmlDump) DevicePara.Value = 0;
                   break;
                   default:
                   sTextOutput = "Invalid Parameter Value for PlugInInit, assuming false";

@@ -298,9 +298,9 @@ namespace Plugins.Tests
     }
 
     [Theory]
-    [InlineData( "", "Flur" )]
-    [InlineData( "<MakeXmlDump id=\"True\" />", "Wohnen" )]
-    public void PluginInitWritesTheSdTextsUnlessADumpIsMade( string options, string line )
+    [InlineData( "", "Flur", 0 )]
+    [InlineData( "<MakeXmlDump id=\"True\" />", "Wohnen", 1 )]
+    public void PluginInitWritesTheSdTextsUnlessADumpIsMade( string options, string line, int flag )
     {
       Device device = Ui.LoadDevice( "SD.xml" );
       Ui.Parameter( device, "P-39" ).Value = 1;
@@ -308,7 +308,7 @@ namespace Plugins.Tests
         "SDPlugin1.conf", Sd.Conf( options ), "SDPlugin1.ValTexte", null,
         "SDPlugin1_Txt_1031.conf", "<SD><App0x5B02_0x12><sRootAllgemein path=\"Root\\Allgemein\\Zeile\" value=\"Flur\" /></App0x5B02_0x12></SD>" );
       Assert.Equal( line, Ui.Parameter( device, "P-106" ).Value );
-      Assert.Equal( 0, Convert.ToInt32( Ui.Parameter( device, "P-39" ).Value ) );
+      Assert.Equal( flag, Convert.ToInt32( Ui.Parameter( device, "P-39" ).Value ) );
     }
 
     [Theory]
