@@ -2031,6 +2031,7 @@ namespace ZALNOVIO.RCSPlugin0
                                                 Log_Info("Vor Para speichern float 2. Versuch");
                                                 iDeviceParameter.Value = uniValue.n32;              // Wert in Datenbank schreiben
                                                 Log_Info("Nach Para speichern 2. Versuch");
+                                                fComFailure = false;
 
                                                 textBox.Text = string.Format("{0:G10}", uniValue.f32);  // Korrektur wegen Rundung auf 6 Nachkommastellen
                                             }
@@ -2174,6 +2175,7 @@ namespace ZALNOVIO.RCSPlugin0
                                                 Log_Info("Vor Para speichern sfloat 2. Versuch");
                                                 iDeviceParameter.Value = (short)float16CNV_value.GetEIS5();              // Wert in Datenbank schreiben
                                                 Log_Info("Nach Para speichern 2. Versuch");
+                                                fComFailure = false;
 
                                                 float16CNV_value = new KNXFloat((ushort)Convert.ToInt16(iDeviceParameter.Value));
 
@@ -2241,6 +2243,7 @@ namespace ZALNOVIO.RCSPlugin0
                                         Log_Info("Vor Para speichern Text 2. Versuch");
                                         iDeviceParameter.Value = textBox.Text;              // Wert in Datenbank schreiben
                                         Log_Info("Nach Para speichern 2. Versuch");
+                                        fComFailure = false;
                                     }
                                     catch (COMException ex)
                                     {
@@ -3050,6 +3053,7 @@ namespace ZALNOVIO.RCSPlugin0
                                 Log_Info("Vor Para speichern numericUpDown 2. Versuch");
                                 iDeviceParameter.Value = dValue;                                // Wert in Datenbank schreiben
                                 Log_Info("Nach Para speichern 2. Versuch");
+                                fComFailure = false;
                             }
                             catch (COMException ex)
                             {

@@ -260,6 +260,7 @@ namespace ZALNOVIO.SDPlugin1
                                             Log_Info("Vor Para speichern float 2. Versuch");
                                             _DeviceParameter.Value = floatvalue.n32;
                                             Log_Info("Nach Para speichern 2. Versuch");
+                                            fWritingErrorDetected = false;
                                             textbox.Text = String.Format("{0:G10}", floatvalue.f32);
                                         }
                                         catch (COMException exception)
@@ -402,6 +403,7 @@ namespace ZALNOVIO.SDPlugin1
                                             Log_Info("Vor Para speichern sfloat 2. Versuch");
                                             _DeviceParameter.Value = (Int16)knxvalue.GetEIS5();
                                             Log_Info("Nach Para speichern 2. Versuch");
+                                            fWritingErrorDetected = false;
 
                                             KNXFloat neu = new KNXFloat((UInt16)Convert.ToInt16(_DeviceParameter.Value));
                                             textbox.Text = String.Format("{0:G10}", neu.GetFloat());
@@ -479,6 +481,7 @@ namespace ZALNOVIO.SDPlugin1
                                     Log_Info("Vor Para speichern Text 2. Versuch");
                                     _DeviceParameter.Value = textbox.Text;
                                     Log_Info("Nach Para speichern 2. Versuch");
+                                    fWritingErrorDetected = false;
                                 }
                                 catch (COMException exception)
                                 {
@@ -492,7 +495,7 @@ namespace ZALNOVIO.SDPlugin1
                                 }
                             }
                             // Here | and && mix. The refresh happens when there are dependent
-                            // parameters or a room name, and only if no write error was recorded.
+                            // parameters or a room name, and only once the text is stored.
                             if ((_DeviceParameter.Parameter.DependentParameters.Count > 0 | fNameRoom) && !fWritingErrorDetected)
                             {
                                 this.UpdateSelectedNode();

@@ -346,6 +346,7 @@ namespace ZALNOVIO.SDPlugin1
                                 Log_Info("Vor Para speichern numericUpDown 2. Versuch");
                                 parameter.Value = dValue;
                                 Log_Info("Nach Para speichern 2. Versuch");
+                                bExceptionOccurred = false;
                             }
                             catch (System.Runtime.InteropServices.COMException ex)
                             {
@@ -391,9 +392,8 @@ namespace ZALNOVIO.SDPlugin1
                             }
                         }
 
-                        // The selected node is refreshed only when the first write succeeded. A
-                        // write that needed the retry leaves bExceptionOccurred set, so no refresh
-                        // follows it.
+                        // The selected node is refreshed only when the first write or its retry
+                        // succeeded.
                         if ((parameter.Parameter.DependentParameters.Count > 0) &&
                             !bExceptionOccurred)
                         {
