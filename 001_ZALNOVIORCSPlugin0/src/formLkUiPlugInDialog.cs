@@ -815,7 +815,7 @@ namespace ZALNOVIO.RCSPlugin0
                         sXmlElemName = sXmlElemName.Replace("-", "");
                         sXmlElemName = sXmlElemName.Replace("/", "");
 
-						sXmlOut = sXmlOut + "    <s" + sXmlElemName + " path=\"" + uiDbPara.get_Path(UIParams) + "\" value=\"" + Convert.ToString(uiDbPara.DefaultValue) + "\" />" + "\r\n";
+						sXmlOut = sXmlOut + "    <s" + XmlConvert.EncodeLocalName(sXmlElemName) + " path=\"" + System.Security.SecurityElement.Escape(uiDbPara.get_Path(UIParams)) + "\" value=\"" + System.Security.SecurityElement.Escape(Convert.ToString(uiDbPara.DefaultValue)) + "\" />" + "\r\n";
                     }
                 }
 

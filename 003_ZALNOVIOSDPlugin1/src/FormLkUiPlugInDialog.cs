@@ -176,8 +176,8 @@ namespace ZALNOVIO.SDPlugin1 {
             sXmlName = sXmlName.Replace("-", "");
             sXmlName = sXmlName.Replace("/", "");
 
-            // The path and value are written as they are, without XML escaping.
-            sString = "    <s" + sXmlName + " path=\"" + UIPara.get_Path(UIParams) + "\" value=\"" + Convert.ToString(UIPara.DefaultValue) + "\" />\r\n";
+            // The name is made a valid XML name; the path and value are XML-escaped.
+            sString = "    <s" + System.Xml.XmlConvert.EncodeLocalName(sXmlName) + " path=\"" + System.Security.SecurityElement.Escape(UIPara.get_Path(UIParams)) + "\" value=\"" + System.Security.SecurityElement.Escape(Convert.ToString(UIPara.DefaultValue)) + "\" />\r\n";
             sXmlDump += sString;
           }
         }
