@@ -1592,7 +1592,7 @@ namespace ZALNOVIO.RCSPlugin0
 
                 if (File.Exists(m_sHelpFile))
                 {
-                    System.Windows.Forms.RichTextBox rtxt = new System.Windows.Forms.RichTextBox();
+                    using System.Windows.Forms.RichTextBox rtxt = new System.Windows.Forms.RichTextBox();
 
                     rtxt.LoadFile(m_sHelpFile);
 
@@ -2369,11 +2369,12 @@ namespace ZALNOVIO.RCSPlugin0
 
             int nILength = 0;
 
-            Graphics xGraphics = _textBox.CreateGraphics();
+            using Graphics xGraphics = _textBox.CreateGraphics();
 
             SizeF xSizeF = new SizeF(0, 0);
 
-            xSizeF = xGraphics.MeasureString(_textBox.Text, new Font(m_sFont, m_nFontSize));
+            using Font xFont = new Font(m_sFont, m_nFontSize);
+            xSizeF = xGraphics.MeasureString(_textBox.Text, xFont);
 
             nILength = Convert.ToInt32(xSizeF.Width);
             

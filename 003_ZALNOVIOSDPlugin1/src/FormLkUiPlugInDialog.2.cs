@@ -621,12 +621,13 @@ namespace ZALNOVIO.SDPlugin1
             Log_Info("Function " + new System.Diagnostics.StackFrame().GetMethod().Name + "(...) Start");
             bool fOk = true;
             int  nBreite = 0;
-            Graphics gr = _textBox.CreateGraphics();
+            using Graphics gr = _textBox.CreateGraphics();
             SizeF size = new SizeF(0,0);
 
             // If m_sFont is not installed, the measurement uses whatever font the system
             // substitutes.
-            size = gr.MeasureString(_textBox.Text, new System.Drawing.Font(m_sFont, (float)m_nFontSize));
+            using System.Drawing.Font font = new System.Drawing.Font(m_sFont, (float)m_nFontSize);
+            size = gr.MeasureString(_textBox.Text, font);
             nBreite = Convert.ToInt32(size.Width);
 
 	        if(((uint)nBreite) > _nLength)

@@ -908,7 +908,7 @@ namespace ZALNOVIO.SDPlugin1
 
                 if (File.Exists(m_sHelpFile))
                 {
-                    System.Windows.Forms.RichTextBox rtxt = new System.Windows.Forms.RichTextBox();
+                    using System.Windows.Forms.RichTextBox rtxt = new System.Windows.Forms.RichTextBox();
 
                     rtxt.LoadFile(m_sHelpFile);
 
