@@ -285,12 +285,13 @@ namespace ZALNOVIO.RCSPlugin0
 			this.Update();
 			try 
 			{
-				// Built once and reused on later clicks. _theDevice must be set before the first
-				// click, since its individual address fixes the access target.
+				// Built once and reused on later clicks; kept only once its access target and
+				// callback are set, so a click whose setup failed builds it again. _theDevice must
+				// be set before, since its individual address fixes the access target.
 				if(_deviceManagement == null)
 				{
-					_deviceManagement = new DeviceManagementClass();
-					IDeviceManagementInit deviceMgrInit = (IDeviceManagementInit)_deviceManagement;
+					IDeviceManagement deviceManagement = new DeviceManagementClass();
+					IDeviceManagementInit deviceMgrInit = (IDeviceManagementInit)deviceManagement;
 
 					DEVICE_ACCESS access = new DEVICE_ACCESS();
 					access.dwAccessKey  = 0xFFFFFFFF;
@@ -299,6 +300,7 @@ namespace ZALNOVIO.RCSPlugin0
 					deviceMgrInit.SetAccess(access,0);
 
 					deviceMgrInit.SetCallback(this);
+					_deviceManagement = deviceManagement;
 				}
 
 				_deviceManagement.Connect();
@@ -313,6 +315,7 @@ namespace ZALNOVIO.RCSPlugin0
 				_deviceManagement.GetDeviceDescriptor(ref ThelidDevice, out pObj);
 
 				Object oObj = Marshal.GetObjectForIUnknown(pObj);
+				Marshal.Release(pObj);
 				ArrayList arrObjIndex = new ArrayList();
 
 				ushort iMaskenVersionT6 = 0x705;
