@@ -51,11 +51,11 @@ namespace ZALNOVIO.SDPlugin1
       string msg;
       try
       {
-        // Only a bad image format and a missing file are handled here; any other load failure
-        // leaves the constructor with that exception.
+        // Only a bad image format (either exception below) and a missing file are handled here;
+        // any other load failure leaves the constructor with that exception.
         pictureBox1.Load( fullpath );
       }
-      catch( OutOfMemoryException )
+      catch( Exception e ) when( e is OutOfMemoryException || e is ArgumentException )
       { // Either not a picture, or unsupported picture type
         pictureBox1.Image = pictureBox1.ErrorImage;
         msg = "Unable to load picture" + "\r\n\r\n" + fullpath + "\r\n\r\nWrong type?";
