@@ -103,9 +103,9 @@ namespace ZALNOVIO.SDPlugin1
 			//calculate the mantissa so that it fits into the appropriate range (normally 2047)
 			if (fMinus)
 			{
-				// Subtracting or adding 0.3 before truncating to whole hundredths rounds the
-				// magnitude away from zero, so a value like 0.297 still reaches 30.
-				lAnswer = (long)(100.0 * _ftIEEE - 0.3);
+				// Subtracting or adding 0.5 before truncating to whole hundredths rounds to the
+				// nearest hundredth, half away from zero, so a value like 0.296 reaches 30.
+				lAnswer = (long)(100.0 * _ftIEEE - 0.5);
 				x = 0;
 				// Each halving raises the exponent by one until the mantissa fits 11 signed bits.
 				// For example, 30.0 gives 3000, then 1500 with x = 1.
@@ -117,7 +117,7 @@ namespace ZALNOVIO.SDPlugin1
 			}
 			else
 			{
-				lAnswer = (long)(100.0 * _ftIEEE + 0.3);
+				lAnswer = (long)(100.0 * _ftIEEE + 0.5);
 				x = 0;
 				while (lAnswer > 2047)
 				{
